@@ -163,7 +163,10 @@ namespace UnityEngine
 
         record Box(BoxCollider collider, N.Vector3 center, N.Vector3[] axes, N.Vector3 half)
         {
-            public float Reach(N.Vector3 axis) => axes.Select((u, i) => half[i] * Math.Abs(N.Vector3.Dot(u, axis))).Sum();
+            public readonly float radius = half.Length();
+
+            public float Reach(N.Vector3 axis) =>
+                half.X * Math.Abs(N.Vector3.Dot(axes[0], axis)) + half.Y * Math.Abs(N.Vector3.Dot(axes[1], axis)) + half.Z * Math.Abs(N.Vector3.Dot(axes[2], axis));
         }
 
         static Box Bounds(BoxCollider c)
@@ -173,14 +176,18 @@ namespace UnityEngine
             return new Box(c, center.n, new[] { (rotation * new Vector3(1, 0, 0)).n, (rotation * Vector3.up).n, (rotation * Vector3.forward).n }, (c.size / 2).n);
         }
 
+        /// <summary>Oriented boxes overlap unless one of the 15 separating axes parts them.</summary>
         static bool Overlap(Box a, Box b)
         {
             N.Vector3 d = b.center - a.center;
-            if (d.Length() > a.half.Length() + b.half.Length())
+            if (d.Length() > a.radius + b.radius)
                 return false;
-            foreach (N.Vector3 axis in a.axes.Concat(b.axes).Concat(a.axes.SelectMany(_ => b.axes, N.Vector3.Cross)))
+            for (int i = 0; i < 15; i++)
+            {
+                N.Vector3 axis = i < 3 ? a.axes[i] : i < 6 ? b.axes[i - 3] : N.Vector3.Cross(a.axes[(i - 6) / 3], b.axes[(i - 6) % 3]);
                 if (axis.LengthSquared() > 1e-6f && Math.Abs(N.Vector3.Dot(d, axis)) > a.Reach(axis) + b.Reach(axis))
                     return false;
+            }
             return true;
         }
 
@@ -188,11 +195,12 @@ namespace UnityEngine
         {
             List<Box> boxes = objects.Where(g => g.inScene && g.activeInHierarchy)
                 .SelectMany(g => g.components.OfType<BoxCollider>()).Select(Bounds).ToList();
+            boxes.Sort((a, b) => (a.center.Y - a.radius).CompareTo(b.center.Y - b.radius));
             var now = new HashSet<(BoxCollider, BoxCollider)>();
             for (int i = 0; i < boxes.Count; i++)
-                for (int j = i + 1; j < boxes.Count; j++)
+                for (int j = i + 1; j < boxes.Count && boxes[j].center.Y - boxes[j].radius <= boxes[i].center.Y + boxes[i].radius; j++)
                     if ((boxes[i].collider.isTrigger || boxes[j].collider.isTrigger) && Overlap(boxes[i], boxes[j]))
-                        now.Add((boxes[i].collider, boxes[j].collider));
+                        now.Add(boxes[i].collider.id < boxes[j].collider.id ? (boxes[i].collider, boxes[j].collider) : (boxes[j].collider, boxes[i].collider));
             foreach (var pair in now)
                 Tell(pair, touching.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
             foreach (var pair in touching)

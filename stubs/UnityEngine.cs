@@ -9,6 +9,8 @@ namespace UnityEngine
 {
     public class Object
     {
+        static int created;
+        internal readonly int id = ++created;
         internal bool destroyed;
 
         public virtual string name { get; set; }
