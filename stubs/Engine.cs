@@ -31,10 +31,8 @@ namespace UnityEngine
             loading = true;
             scenes[index]();
             loading = false;
-            foreach (GameObject go in objects.Skip(first).ToList())
-                if (go.inScene && go.activeInHierarchy)
-                    foreach (MonoBehaviour behaviour in go.components.OfType<MonoBehaviour>().ToList())
-                        Wake(behaviour);
+            foreach (GameObject root in objects.Skip(first).Where(g => g.transform.parent == null).ToList())
+                Awaken(root);
         }
 
         internal static void RequestScene(int index) => pendingScene = index;
@@ -48,8 +46,7 @@ namespace UnityEngine
             if (Time.timeScale > 0)
                 Triggers();
 
-            List<MonoBehaviour> live = objects.Where(g => g.inScene && g.activeInHierarchy)
-                .SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+            List<MonoBehaviour> live = objects.Where(g => g.live).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour behaviour in live)
                 if (behaviour.live && behaviour.awoken && !behaviour.started)
                 {
@@ -149,16 +146,20 @@ namespace UnityEngine
                 copies[component] = go.Attach((Component)Activator.CreateInstance(component.GetType(), true));
             foreach (Transform child in source.transform.children)
                 Copy(child.gameObject, go.transform, copies);
-            if (parent == null)
-                foreach (var pair in copies.Where(p => p.Key is Component && !(p.Key is Transform)))
-                    for (Type type = pair.Key.GetType(); type != typeof(MonoBehaviour) && type != typeof(Component); type = type.BaseType)
-                        foreach (var field in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
-                            | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
-                        {
-                            object value = field.GetValue(pair.Key);
-                            field.SetValue(pair.Value, value is Object o && copies.TryGetValue(o, out Object copy) ? copy : value);
-                        }
             return go;
+        }
+
+        /// <summary>Copies the components' own fields, pointing references inside the copied hierarchy at the copies.</summary>
+        internal static void CopyFields(Dictionary<Object, Object> copies)
+        {
+            foreach (var pair in copies.Where(p => p.Key is Component && !(p.Key is Transform)))
+                for (Type type = pair.Key.GetType(); type != typeof(MonoBehaviour) && type != typeof(Component); type = type.BaseType)
+                    foreach (var field in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                        | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                    {
+                        object value = field.GetValue(pair.Key);
+                        field.SetValue(pair.Value, value is Object o && copies.TryGetValue(o, out Object copy) ? copy : value);
+                    }
         }
 
         record Box(BoxCollider collider, N.Vector3 center, N.Vector3[] axes, N.Vector3 half)
@@ -193,8 +194,7 @@ namespace UnityEngine
 
         static void Triggers()
         {
-            List<Box> boxes = objects.Where(g => g.inScene && g.activeInHierarchy)
-                .SelectMany(g => g.components.OfType<BoxCollider>()).Select(Bounds).ToList();
+            List<Box> boxes = objects.Where(g => g.live).SelectMany(g => g.components.OfType<BoxCollider>()).Select(Bounds).ToList();
             boxes.Sort((a, b) => (a.center.Y - a.radius).CompareTo(b.center.Y - b.radius));
             var now = new HashSet<(BoxCollider, BoxCollider)>();
             for (int i = 0; i < boxes.Count; i++)
@@ -204,18 +204,16 @@ namespace UnityEngine
             foreach (var pair in now)
                 Tell(pair, touching.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
             foreach (var pair in touching)
-                if (!now.Contains(pair) && Present(pair.Item1) && Present(pair.Item2))
+                if (!now.Contains(pair) && pair.Item1.live && pair.Item2.live)
                     Tell(pair, "OnTriggerExit");
             touching = now;
         }
-
-        static bool Present(Collider c) => !c.destroyed && c.gameObject.inScene && c.gameObject.activeInHierarchy;
 
         static void Tell((BoxCollider, BoxCollider) pair, string message)
         {
             foreach (var (self, other) in new[] { (pair.Item1, pair.Item2), (pair.Item2, pair.Item1) })
                 foreach (MonoBehaviour behaviour in self.gameObject.components.OfType<MonoBehaviour>().ToList())
-                    if (behaviour.live && Present(other))
+                    if (behaviour.live && other.live)
                         behaviour.Send(message, other);
         }
     }

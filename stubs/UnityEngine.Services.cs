@@ -117,7 +117,7 @@ namespace UnityEngine
     {
         public Color backgroundColor;
 
-        public static Camera main => Engine.objects.Where(g => g.tag == "MainCamera" && g.inScene && g.activeInHierarchy)
+        public static Camera main => Engine.objects.Where(g => g.tag == "MainCamera" && g.live)
             .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null);
     }
 

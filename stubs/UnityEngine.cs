@@ -22,6 +22,7 @@ namespace UnityEngine
             var copies = new Dictionary<Object, Object>();
             GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
             GameObject clone = Engine.Copy(source, null, copies);
+            Engine.CopyFields(copies);
             clone.name = source.name + "(Clone)";
             clone.transform.position = position;
             clone.transform.rotation = rotation;
@@ -51,6 +52,7 @@ namespace UnityEngine
         public bool activeSelf { get; internal set; } = true;
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         internal bool inScene => !destroyed && !transform.Root().gameObject.template;
+        internal bool live => inScene && activeInHierarchy;
 
         public void SetActive(bool value)
         {
@@ -71,7 +73,7 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component, new()
         {
             var component = (T)Attach(new T());
-            if (component is MonoBehaviour behaviour && inScene && activeInHierarchy && !Engine.loading)
+            if (component is MonoBehaviour behaviour && live && !Engine.loading)
                 Engine.Wake(behaviour);
             return component;
         }
@@ -90,6 +92,7 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
+        internal bool live => !destroyed && gameObject.live;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
@@ -154,7 +157,6 @@ namespace UnityEngine
         static readonly Dictionary<(System.Type, string), MethodInfo> messages = new Dictionary<(System.Type, string), MethodInfo>();
         internal List<Coroutine> routines = new List<Coroutine>();
         internal bool awoken, started;
-        internal bool live => !destroyed && gameObject.inScene && gameObject.activeInHierarchy;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
