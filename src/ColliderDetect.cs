@@ -334,6 +334,10 @@ public class ColliderDetect : MonoBehaviour
             score += barrierScore;
             Menu.maxHitBox = score;
             scoreText.text = score.ToString();
+
+            if (score > PlayerPrefs.GetInt("BestScore"))
+                PlayerPrefs.SetInt("BestScore", score);
+
             transform.GetChild(1).GetChild(0).gameObject.SetActive(false);
         }
 
@@ -347,6 +351,9 @@ public class ColliderDetect : MonoBehaviour
             score += barrier.barrierHealth;
             scoreText.text = score.ToString();
             Menu.maxHitBox = score;
+
+            if (score > PlayerPrefs.GetInt("BestScore"))
+                PlayerPrefs.SetInt("BestScore", score);
 
             int healthTemp = barrier.barrierHealth;
             barrier.barrierHealth = 0;

@@ -46,6 +46,9 @@ public class LevelDesign : MonoBehaviour
         maxPassiveObstacleCount = 30;
         minHealthSnake = 0;
         maxHealthSnake = 2;
+        maxDifficults = 2;
+        minDifficults = 1;
+        maxPowerChance = 6;
 
     }
 

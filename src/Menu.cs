@@ -58,6 +58,8 @@ public class Menu : MonoBehaviour
         LanguageSystem();
 
         BeepButtonSound = GetComponent<AudioSource>();
+        // AudioListener.volume is global and survives the reload, so the toggle follows it.
+        isOpenSound = AudioListener.volume > 0;
         bestScore.text = PlayerPrefs.GetInt("BestScore").ToString();
     }
 
