@@ -429,18 +429,18 @@ public class SnakeMovement : MonoBehaviour
     {
         if (isSnakeOnInofWall)
         {
-            BarriersPooling barriersPolling = allBarriers.GetComponent<BarriersPooling>();
+            BarriersPooling barriersPooling = allBarriers.GetComponent<BarriersPooling>();
 
             print("asd");
-            for (int i = 0; i < barriersPolling.allBarriers.Count; i++)
+            for (int i = 0; i < barriersPooling.allBarriers.Count; i++)
             {
-                if (barriersPolling.allBarriers[i].transform.position.y < positionY + 12)
+                if (barriersPooling.allBarriers[i].transform.position.y < positionY + 12)
                 {
-                    if (barriersPolling.allBarriers[i].transform.position.y > positionY + 8)
+                    if (barriersPooling.allBarriers[i].transform.position.y > positionY + 8)
                     {
 
                         print("detected");
-                        Transform nextBarrier = barriersPolling.allBarriers[i].transform;
+                        Transform nextBarrier = barriersPooling.allBarriers[i].transform;
 
                         nextBarrier.Translate(new Vector3(-100, 0, -100));
 
@@ -457,15 +457,15 @@ public class SnakeMovement : MonoBehaviour
         }
         else
         {
-            InBarriersPooling inBarriersPolling = allInBarriers.GetComponent<InBarriersPooling>();
+            InBarriersPooling inBarriersPooling = allInBarriers.GetComponent<InBarriersPooling>();
 
-            for (int i = 0; i < inBarriersPolling.allInActiveBarriers.Count; i++)
+            for (int i = 0; i < inBarriersPooling.allInActiveBarriers.Count; i++)
             {
-                if (inBarriersPolling.allInActiveBarriers[i].transform.position.y < positionY + 12)
+                if (inBarriersPooling.allInActiveBarriers[i].transform.position.y < positionY + 12)
                 {
-                    if (inBarriersPolling.allInActiveBarriers[i].transform.position.y > positionY + 8)
+                    if (inBarriersPooling.allInActiveBarriers[i].transform.position.y > positionY + 8)
                     {
-                        Transform nextInBarrier = inBarriersPolling.allInActiveBarriers[i].transform;
+                        Transform nextInBarrier = inBarriersPooling.allInActiveBarriers[i].transform;
 
                         nextInBarrier.transform.Translate(new Vector3(-100, 0, -100));
 
