@@ -33,11 +33,11 @@ public class HealthPooling : MonoBehaviour
             if (allHealths[0].transform.position.y < healthPrefab.transform.position.y - distance * healthsCount)
             {
                 float randomRotate = Random.Range(0, 359);
-                GameObject x = Instantiate(healthPrefab, allHealths[0].transform.position + new Vector3(0, distance * healthsCount, 0), allHealths[0].transform.rotation);
-                x.transform.eulerAngles = new Vector3(0, randomRotate, 0);
-                x.transform.SetParent(transform);
+                GameObject health = Instantiate(healthPrefab, allHealths[0].transform.position + new Vector3(0, distance * healthsCount, 0), allHealths[0].transform.rotation);
+                health.transform.eulerAngles = new Vector3(0, randomRotate, 0);
+                health.transform.SetParent(transform);
 
-                allHealths.Add(x);
+                allHealths.Add(health);
 
                 healthsCount++;
             }
@@ -48,14 +48,14 @@ public class HealthPooling : MonoBehaviour
             {
                 if (allHealths[i].transform.position.y < healthPrefab.transform.position.y - distance * 24)
                 {
-                    int temp;
+                    int previous;
                     if (i == 0)
-                        temp = allHealths.Count - 1;
+                        previous = allHealths.Count - 1;
                     else
-                        temp = i - 1;
+                        previous = i - 1;
 
 
-                    allHealths[i].transform.localPosition = allHealths[temp].transform.localPosition + new Vector3(0, 10f, 0);
+                    allHealths[i].transform.localPosition = allHealths[previous].transform.localPosition + new Vector3(0, 10f, 0);
 
                     for (int q = 0; q < allHealths[i].transform.childCount; q++)
                     {

@@ -41,16 +41,16 @@ public class PowerPooling : MonoBehaviour
             {
                 float rotate = UnityEngine.Random.Range(0, 359);
 
-                var wall = Instantiate(powerPrefab, allPowers[0].transform.position + new Vector3(0, distance * powersCount, 0), allPowers[0].transform.rotation);
+                var power = Instantiate(powerPrefab, allPowers[0].transform.position + new Vector3(0, distance * powersCount, 0), allPowers[0].transform.rotation);
 
                 if (UnityEngine.Random.Range(1, LevelDesign.maxPowerChance) == 3)
                 {
-                    wall.transform.GetChild(0).gameObject.SetActive(true);
+                    power.transform.GetChild(0).gameObject.SetActive(true);
                 }
 
-                wall.transform.eulerAngles = new Vector3(0, rotate, 0);
-                wall.transform.SetParent(transform);
-                allPowers.Add(wall);
+                power.transform.eulerAngles = new Vector3(0, rotate, 0);
+                power.transform.SetParent(transform);
+                allPowers.Add(power);
                 powersCount++;
             }
         }
