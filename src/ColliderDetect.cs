@@ -346,8 +346,7 @@ public class ColliderDetect : MonoBehaviour
     {
         if (isOnSpeedSnake)
         {
-            BarrierDestroy barrier = null;
-            barrier = touchedBarrier.transform.GetComponent<BarrierDestroy>();
+            BarrierDestroy barrier = touchedBarrier.transform.GetComponent<BarrierDestroy>();
             score += barrier.barrierHealth;
             scoreText.text = score.ToString();
             Menu.maxHitBox = score;
